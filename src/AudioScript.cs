@@ -47,7 +47,7 @@ public class AudioScript : MonoBehaviour
         /// </summary>
         AudioSource getAudioSource(AudioClip clip, bool loop, bool playAwake, float vol)
         {
-            AudioSource audioS = (AudioSource)gameObject.AddComponent("AudioSource");
+            AudioSource audioS = gameObject.AddComponent<AudioSource>();
 
             audioS.clip = clip;
             audioS.loop = loop;

@@ -220,7 +220,7 @@ public class ClickListeners : MonoBehaviour
             StaticVariables.isJumpButtonPressed = true;
             
 	     }
-             else if (!StaticVariables.game_Pause)
+             else if (!StaticVariables.game_Pause && !StaticVariables.isBullJumping)
              {
                  JumpAnimStart();
                  StartCoroutine(stopjump1());
@@ -370,11 +370,9 @@ public class ClickListeners : MonoBehaviour
                 JumButtonClickListener(JumpButton);
             }
 
-            // Releasing space clears isBullJumping and schedules another JumpAnimStop 1.3 s later.
             if (Input.GetKeyUp("space"))
             {
-                StaticVariables.isBullJumping = false;
-                StartCoroutine(stopjump());
+                JumButtonUpClickListener(JumpButton);
             }
 
             // The isHorseDead flag makes the death sequence start only once. The game-over screen

@@ -218,6 +218,11 @@ public class GameplayTests : Session
 		Assert.False(StaticVariables.isBullJumping);
 		Assert.Equal(30000f, Get<Rigidbody>("heavyobjects").mass);
 		Assert.Equal("BullRunning", Get<Animation>("bull").current);
+		Run("key space", "wait 0.4", "key space", "wait 0.8");
+		Assert.Equal(2, Count("bull plays BullRodeo"));
+		Assert.False(StaticVariables.isBullJumping);
+		Run("key space", "wait 1.1");
+		Assert.True(StaticVariables.isBullJumping);
 	}
 
 	[Fact]

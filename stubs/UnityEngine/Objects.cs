@@ -63,7 +63,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
-        public Component AddComponent(string className) => AddComponent(typeof(GameObject).Assembly.GetType("UnityEngine." + className));
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         Component AddComponent(Type type)
         {
