@@ -25,9 +25,9 @@ public class AudioScript : MonoBehaviour
         AudioSource breathingSource;
 	AudioSource bgMusicAudioSource;
         AudioSource horseStandSource;
-        AudioSource snorSource;
-        AudioSource snorSource2;
-        AudioSource snorSource4;
+        AudioSource sniffSource;
+        AudioSource kickGroundSource;
+        AudioSource lookAroundSource;
         AudioSource eatingSource;
         AudioSource buttonClickSource;
 
@@ -66,9 +66,9 @@ public class AudioScript : MonoBehaviour
             // Background music is the only looping source. Every other clip plays once per call.
             bgMusicAudioSource = getAudioSource(bgMusic, true, true, 0.5f);
             horseStandSource = getAudioSource(horseStandClip, false, false, 0.2f);
-            snorSource = getAudioSource(SniffClip, false, false, 0.3f);
-            snorSource2 = getAudioSource(kickGroundClip, false, false, 0.3f);
-            snorSource4 = getAudioSource(lookAroundClip, false, false, 1.0f);
+            sniffSource = getAudioSource(SniffClip, false, false, 0.3f);
+            kickGroundSource = getAudioSource(kickGroundClip, false, false, 0.3f);
+            lookAroundSource = getAudioSource(lookAroundClip, false, false, 1.0f);
             eatingSource = getAudioSource(eatingClip, false, false, 0.5f);
             trotClipSource = getAudioSource(trotClip, false, false, 1.0f);
             walkSource = getAudioSource(walkClip, false, false, 1.0f);
@@ -100,15 +100,15 @@ public class AudioScript : MonoBehaviour
                 }
                 else if (animation == 1)
                 {
-                    snorSource.Play();
+                    sniffSource.Play();
                 }
                 else if (animation == 3)
                 {
-                    snorSource2.Play();
+                    kickGroundSource.Play();
                 }
                 else if (animation == 4)
                 {
-                    snorSource4.Play();
+                    lookAroundSource.Play();
                 }
                 else if (animation == 2)
                 {
